@@ -5,6 +5,7 @@ namespace Jalreren.Core.ConfigProvider.Tests {
 
     using Jalreren.Core.ConfigProvider.Context;
     using Jalreren.Core.Service.Context;
+    using Jalreren.Core.Service.Exceptions;
 
     /// <summary>The tests that touch BaseContext's statics, kept in one class so they never run in parallel.</summary>
     public class ServiceContextTests {
@@ -23,6 +24,17 @@ namespace Jalreren.Core.ConfigProvider.Tests {
                 Assert.Equal("c4bf4946-801c-4132-afb9-2ea721b51a9d", BaseContext.Application.Id);
             } finally {
                 context.Stop();
+            }
+        }
+
+        [Fact]
+        public void InitializeThrowsWithoutAnApplicationId() {
+            var applicationId = BaseContext.ApplicationId;
+            BaseContext.ApplicationId = null;
+            try {
+                Assert.Throws<InvalidApplicationIdException>(() => new ServiceBootstrapper().Initialize());
+            } finally {
+                BaseContext.ApplicationId = applicationId;
             }
         }
     }

@@ -34,14 +34,13 @@ namespace Jalreren.Core.ConfigProvider.Context
             BaseContext.Application = ServiceContext.Configuration?
                 .ApplicationList
                 .FirstOrDefault(a => BaseContext.ApplicationId.Equals(new Guid(a.Id)));
-            // No exception is raised here: after the key press, startup continues into
-            // base.Initialize with Application still null.
             if (BaseContext.Application == null)
             {
                 _log.Error("Start: Jalreren.Core.ConfigProvider service is not defined in the system configuration");
 
                 Console.WriteLine("Press any key to quit...");
                 Console.ReadKey();
+                System.Environment.Exit(1);
             }
 
             base.Initialize();
