@@ -72,19 +72,19 @@ namespace Nancy.Hosting.Self {
     public class NancyHost {
         private readonly HttpListener _listener = new HttpListener();
 
-        private List<NancyModule> _modules;
+        private Dictionary<Regex, Func<dynamic, CancellationToken, Task<dynamic>>> _routes;
 
         public NancyHost(Uri baseUri) {
             _listener.Prefixes.Add(baseUri.ToString());
         }
 
         public void Start() {
-            _modules = AppDomain.CurrentDomain.GetAssemblies()
+            _routes = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Nancy"))
                 .SelectMany(a => a.GetTypes())
                 .Where(t => t.IsSubclassOf(typeof(NancyModule)) && !t.IsAbstract)
-                .Select(t => (NancyModule)Activator.CreateInstance(t))
-                .ToList();
+                .SelectMany(t => ((NancyModule)Activator.CreateInstance(t)).Get)
+                .ToDictionary(r => new Regex("^" + Regex.Replace(Regex.Escape(r.Key), @"\\\{(\w+)}", "(?<$1>[^/]+)") + "$"), r => r.Value);
             _listener.Start();
             Task.Run(async () => {
                 while (true) _ = Handle(await _listener.GetContextAsync());
@@ -97,12 +97,11 @@ namespace Nancy.Hosting.Self {
 
         private async Task Handle(HttpListenerContext context) {
             Response response = Nancy.HttpStatusCode.NotFound;
-            foreach (var route in _modules.SelectMany(m => m.Get)) {
-                var regex = new Regex("^" + Regex.Replace(Regex.Escape(route.Key), @"\\\{(\w+)}", "(?<$1>[^/]+)") + "$");
-                var match = regex.Match(context.Request.Url.AbsolutePath);
+            foreach (var route in _routes) {
+                var match = route.Key.Match(context.Request.Url.AbsolutePath);
                 if (context.Request.HttpMethod != "GET" || !match.Success) continue;
                 IDictionary<string, object> parameters = new ExpandoObject();
-                foreach (var name in regex.GetGroupNames().Skip(1)) parameters[name] = Uri.UnescapeDataString(match.Groups[name].Value);
+                foreach (var name in route.Key.GetGroupNames().Skip(1)) parameters[name] = Uri.UnescapeDataString(match.Groups[name].Value);
                 object result = await route.Value(parameters, CancellationToken.None);
                 response = (Response)result;
                 break;
