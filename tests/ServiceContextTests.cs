@@ -1,4 +1,6 @@
 namespace Jalreren.Core.ConfigProvider.Tests {
+    using System.Diagnostics;
+    using System.IO;
     using System.Net;
 
     using Xunit;
@@ -35,6 +37,17 @@ namespace Jalreren.Core.ConfigProvider.Tests {
                 Assert.Throws<InvalidApplicationIdException>(() => new ServiceBootstrapper().Initialize());
             } finally {
                 BaseContext.ApplicationId = applicationId;
+            }
+        }
+
+        [Fact]
+        public void StartQuitsWithoutItsOwnEntry() {
+            var exe = "Jalreren.Core.ConfigProvider.exe";
+            File.WriteAllText(exe + ".config", File.ReadAllText(exe + ".config").Replace("c4bf4946", "00000000"));
+            using (var service = Process.Start(new ProcessStartInfo("mono", exe) { RedirectStandardInput = true, UseShellExecute = false })) {
+                service.StandardInput.Close();
+                service.WaitForExit();
+                Assert.Equal(1, service.ExitCode);
             }
         }
     }
