@@ -38,7 +38,7 @@ namespace Jalreren.Core.ConfigProvider.Api {
 
 
             // The status code converts to a response with no body.
-            return application == null ? ((HttpStatusCode)404) : Response.AsJson(application);
+            return application == null ? HttpStatusCode.NotFound : Response.AsJson(application);
 
         }
 
